@@ -1,0 +1,52 @@
+using MahApps.Metro.Controls;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Proxy_Checker
+{
+    public partial class SubmitBug : MetroWindow
+    {
+        public object _mainWindow;
+
+        public SubmitBug(object mainWindow)
+        {
+            InitializeComponent();
+            _mainWindow = mainWindow;
+
+            // The dynamic cast selects the Window.GetWindow overload at run time; an argument that
+            // is not a DependencyObject throws there.
+            this.Owner = Window.GetWindow((dynamic)mainWindow);
+            this.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            this.ShowDialog();
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+
+        private void SubmitBugClick(object sender, RoutedEventArgs e)
+        {
+            using (var client = new HttpClient())
+            {
+                var values = new Dictionary<string, string>
+                    {
+                        { "ExpectedOutcome", ExpectedOutcome.Text },
+                        { "Application", "proxy-checker" },
+                        { "DataEntered", DataEntered.Text },
+                        { "ActualOutcome", ActualOutcome.Text },
+                    };
+
+                var content = new FormUrlEncodedContent(values);
+                // .Result blocks the UI thread until the post finishes; the status code is never
+                // read, and a network failure throws out of this handler.
+                var response = client.PostAsync("http://bugreports.example/submit-bug", content).Result;
+            }
+            // Shown after any response, so it appears even when the server rejected the report.
+            MessageBox.Show("Thanks, I'll take a look!", "Report sent");
+            this.Close();
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using MahApps.Metro.Controls;
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Proxy_Checker
+{
+    public partial class ConfigHTTPResponseCodeCheck : MetroWindow
+    {
+        public MainWindow _mainWindow;
+
+        /// <summary>
+        /// Shows the dialog modally from the constructor; returns after it closes.
+        /// </summary>
+        public ConfigHTTPResponseCodeCheck(MainWindow mainWindow)
+        {
+            InitializeComponent();
+            _mainWindow = mainWindow;
+
+            ProxyTimeoutValue.Text = Properties.Settings.Default.ProxyTimeout.ToString();
+            HTTPCodeToCheckFor.Text = Properties.Settings.Default.HTTPCodeToCheckFor.ToString();
+
+            CheckTypeCombobox.Text = Properties.Settings.Default.HTTPCodeCheckType;
+            FullURLToRequest.Text = Properties.Settings.Default.FullURLToRequestHTTP;
+
+            this.Owner = Window.GetWindow(mainWindow);
+            this.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            this.ShowDialog();
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (FullURLToRequest.Text.Length == 0)
+                {
+                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please specify full URL to grab" });
+                    return;
+                }
+
+                // Prefix test only, case-insensitive, so "https" also passes.
+                if (!FullURLToRequest.Text.ToLower().StartsWith("http"))
+                {
+                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please specify full URL to grab including http" });
+                    return;
+                }
+
+                Properties.Settings.Default.FullURLToRequestHTTP = FullURLToRequest.Text;
+            }
+            catch (Exception)
+            {
+                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid url" });
+                return;
+            }
+
+
+            try
+            {
+                // The timeout is written to settings before the 2-60 check, so a rejected value
+                // stays in memory until another save or a reload.
+                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
+
+                if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
+                {
+                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
+                    return;
+                }
+            }
+            catch (Exception)
+            {
+                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
+                return;
+            }
+
+            try
+            {
+                // The code is written before its range check, so a value outside 200-999 is kept
+                // in memory even though an error is shown.
+                Properties.Settings.Default.HTTPCodeToCheckFor = int.Parse(HTTPCodeToCheckFor.Text);
+
+                // Accepted codes run from 200 to 999 inclusive; non-numeric or overflowing input
+                // throws and reaches the catch.
+                if(int.Parse(HTTPCodeToCheckFor.Text) < 200 || int.Parse(HTTPCodeToCheckFor.Text) > 999)
+                {
+                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "HTTP code must be between 200-999" });
+                    return;
+                }
+
+                Properties.Settings.Default.HTTPCodeToCheckFor = int.Parse(HTTPCodeToCheckFor.Text);
+            }
+            catch (Exception)
+            {
+                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter valid HTTP code to check for" });
+                return;
+            }
+
+            Properties.Settings.Default.HTTPCodeCheckType = CheckTypeCombobox.Text;
+            // Must match exactly the value used elsewhere to pick the check type.
+            Properties.Settings.Default.SelectedCheckType = "HTTP response code check";
+            Properties.Settings.Default.Save();
+            this.Close();
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+    }
+}
