@@ -36,10 +36,6 @@ namespace Proxy_Checker
         {
             try
             {
-                // The timeout is assigned before the 2-60 range check, so an out-of-range number
-                // stays in the in-memory settings after the error, though Save is not reached.
-                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
-
                 // Accepted range is 2 to 60 inclusive; a non-numeric or overflowing entry throws
                 // in int.Parse and lands in the catch below.
                 if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
@@ -47,6 +43,8 @@ namespace Proxy_Checker
                     ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
                     return;
                 }
+
+                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
             }
             catch (Exception)
             {

@@ -29,10 +29,6 @@ namespace Proxy_Checker
         {
             try
             {
-                // Stored before the range check, so a rejected value remains in memory and a later
-                // Save elsewhere would write it out.
-                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
-
                 // Accepted range is 2 to 60 inclusive; non-numeric or overflowing text throws and
                 // is handled by the catch.
                 if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
@@ -40,6 +36,8 @@ namespace Proxy_Checker
                     ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
                     return;
                 }
+
+                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
             }
             catch (Exception)
             {

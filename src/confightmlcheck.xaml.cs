@@ -60,15 +60,13 @@ namespace Proxy_Checker
 
             try
             {
-                // Assigned before the range check, so a rejected value still sits in the in-memory
-                // settings.
-                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
-
                 if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
                 {
                     ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
                     return;
                 }
+
+                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
             }
             catch (Exception)
             {

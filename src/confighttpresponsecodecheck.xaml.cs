@@ -57,15 +57,13 @@ namespace Proxy_Checker
 
             try
             {
-                // The timeout is written to settings before the 2-60 check, so a rejected value
-                // stays in memory until another save or a reload.
-                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
-
                 if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
                 {
                     ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
                     return;
                 }
+
+                Properties.Settings.Default.ProxyTimeout = int.Parse(ProxyTimeoutValue.Text);
             }
             catch (Exception)
             {
@@ -75,10 +73,6 @@ namespace Proxy_Checker
 
             try
             {
-                // The code is written before its range check, so a value outside 200-999 is kept
-                // in memory even though an error is shown.
-                Properties.Settings.Default.HTTPCodeToCheckFor = int.Parse(HTTPCodeToCheckFor.Text);
-
                 // Accepted codes run from 200 to 999 inclusive; non-numeric or overflowing input
                 // throws and reaches the catch.
                 if(int.Parse(HTTPCodeToCheckFor.Text) < 200 || int.Parse(HTTPCodeToCheckFor.Text) > 999)

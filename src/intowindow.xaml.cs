@@ -9,6 +9,7 @@ namespace Proxy_Checker
         public IntroWindow()
         {
             InitializeComponent();
+            IntroBrowser.Navigate(new Uri(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Intro.html")));
         }
 
         /// <summary>
