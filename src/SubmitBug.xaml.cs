@@ -1,4 +1,5 @@
 using MahApps.Metro.Controls;
+using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Windows;
@@ -27,7 +28,7 @@ namespace Proxy_Checker
             this.Close();
         }
 
-        private void SubmitBugClick(object sender, RoutedEventArgs e)
+        private async void SubmitBugClick(object sender, RoutedEventArgs e)
         {
             using (var client = new HttpClient())
             {
@@ -40,11 +41,17 @@ namespace Proxy_Checker
                     };
 
                 var content = new FormUrlEncodedContent(values);
-                // .Result blocks the UI thread until the post finishes; the status code is never
-                // read, and a network failure throws out of this handler.
-                var response = client.PostAsync("http://bugreports.example/submit-bug", content).Result;
+                try
+                {
+                    var response = await client.PostAsync("http://bugreports.example/submit-bug", content);
+                    response.EnsureSuccessStatusCode();
+                }
+                catch (Exception)
+                {
+                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Could not send the report, please try again later" });
+                    return;
+                }
             }
-            // Shown after any response, so it appears even when the server rejected the report.
             MessageBox.Show("Thanks, I'll take a look!", "Report sent");
             this.Close();
         }
