@@ -31,7 +31,7 @@ namespace Proxy_Checker
             this.ShowDialog();
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
 
             // Validation runs URL, then timeout, then HTML text; the first failure shows one error
@@ -99,7 +99,7 @@ namespace Proxy_Checker
             this.Close();
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
         }

@@ -29,7 +29,7 @@ namespace Proxy_Checker
             this.ShowDialog();
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -96,7 +96,7 @@ namespace Proxy_Checker
             this.Close();
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
         }

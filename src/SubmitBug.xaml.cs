@@ -23,7 +23,7 @@ namespace Proxy_Checker
             this.ShowDialog();
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
         }
