@@ -40,7 +40,7 @@ namespace Proxy_Checker
                 // in int.Parse and lands in the catch below.
                 if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
+                    new ShowErrors(new List<string> { "Timeout must be between 2-60" });
                     return;
                 }
 
@@ -48,7 +48,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
+                new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
                 return;
             }
 
@@ -56,7 +56,7 @@ namespace Proxy_Checker
             {
                 if (FullURLToRequest.Text.Length == 0)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please specify full URL to grab" });
+                    new ShowErrors(new List<string> { "Please specify full URL to grab" });
                     return;
                 }
 
@@ -64,7 +64,7 @@ namespace Proxy_Checker
                 // text after it is not checked as a URL.
                 if (!FullURLToRequest.Text.ToLower().StartsWith("http"))
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please specify full URL to grab including http" });
+                    new ShowErrors(new List<string> { "Please specify full URL to grab including http" });
                     return;
                 }
 
@@ -72,7 +72,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid url" });
+                new ShowErrors(new List<string> { "Please enter a valid url" });
                 return;
             }
 

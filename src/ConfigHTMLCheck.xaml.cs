@@ -40,13 +40,13 @@ namespace Proxy_Checker
             {
                 if (FullURLToRequest.Text.Length == 0)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please specify full URL to grab" });
+                    new ShowErrors(new List<string> { "Please specify full URL to grab" });
                     return;
                 }
 
                 if (!FullURLToRequest.Text.ToLower().StartsWith("http"))
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please specify full URL to grab including http" });
+                    new ShowErrors(new List<string> { "Please specify full URL to grab including http" });
                     return;
                 }
 
@@ -54,7 +54,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid url" });
+                new ShowErrors(new List<string> { "Please enter a valid url" });
                 return;
             }
 
@@ -62,7 +62,7 @@ namespace Proxy_Checker
             {
                 if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
+                    new ShowErrors(new List<string> { "Timeout must be between 2-60" });
                     return;
                 }
 
@@ -70,7 +70,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
+                new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
                 return;
             }
 
@@ -80,7 +80,7 @@ namespace Proxy_Checker
                 // accepted as the text to look for.
                 if(HTMLToCheckFor.Text.Length == 0)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter valid html to check for" });
+                    new ShowErrors(new List<string> { "Please enter valid html to check for" });
                     return;
                 }
 
@@ -88,7 +88,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter valid html to check for" });
+                new ShowErrors(new List<string> { "Please enter valid html to check for" });
                 return;
             }
 

@@ -35,14 +35,14 @@ namespace Proxy_Checker
             {
                 if (FullURLToRequest.Text.Length == 0)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please specify full URL to grab" });
+                    new ShowErrors(new List<string> { "Please specify full URL to grab" });
                     return;
                 }
 
                 // Prefix test only, case-insensitive, so "https" also passes.
                 if (!FullURLToRequest.Text.ToLower().StartsWith("http"))
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please specify full URL to grab including http" });
+                    new ShowErrors(new List<string> { "Please specify full URL to grab including http" });
                     return;
                 }
 
@@ -50,7 +50,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid url" });
+                new ShowErrors(new List<string> { "Please enter a valid url" });
                 return;
             }
 
@@ -59,7 +59,7 @@ namespace Proxy_Checker
             {
                 if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
+                    new ShowErrors(new List<string> { "Timeout must be between 2-60" });
                     return;
                 }
 
@@ -67,7 +67,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
+                new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
                 return;
             }
 
@@ -77,7 +77,7 @@ namespace Proxy_Checker
                 // throws and reaches the catch.
                 if(int.Parse(HTTPCodeToCheckFor.Text) < 200 || int.Parse(HTTPCodeToCheckFor.Text) > 999)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "HTTP code must be between 200-999" });
+                    new ShowErrors(new List<string> { "HTTP code must be between 200-999" });
                     return;
                 }
 
@@ -85,7 +85,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter valid HTTP code to check for" });
+                new ShowErrors(new List<string> { "Please enter valid HTTP code to check for" });
                 return;
             }
 

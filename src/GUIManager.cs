@@ -54,7 +54,7 @@ namespace Proxy_Checker
 
                     // E.g. 3 of 8 checked gives 37.5, rounded to 38. With TotalProxiesToCheck at 0
                     // the double division gives infinity or NaN and does not throw.
-                    double ProxyCheckPercentageComplete = (((double)ProxiesChecked / (double)TotalProxiesToCheck) * 100);
+                    double ProxyCheckPercentageComplete = (((double)ProxiesChecked / TotalProxiesToCheck) * 100);
 
                     MainWindow.CheckProgress.Value = Math.Round(ProxyCheckPercentageComplete);
                 }));

@@ -3,16 +3,16 @@ using System.Collections.Concurrent;
 
 namespace Proxy_Checker
 {
-    /// <summary>
-    /// Only the latest message is displayed. ActivityLogList and LastUpdate are not touched by this
-    /// method.
-    /// </summary>
     public static class Logger
     {
         public static BlockingCollection<LoggerEntry> ActivityLogList = new BlockingCollection<LoggerEntry>();
         public static bool LoggerOn = true;
         public static DateTime LastUpdate = DateTime.UtcNow;
 
+        /// <summary>
+        /// Only the latest message is displayed. ActivityLogList and LastUpdate are not touched by this
+        /// method.
+        /// </summary>
         public static void AddToActivityLog(string MessageToAddToLog)
         {
 

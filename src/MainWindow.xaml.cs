@@ -23,12 +23,12 @@ namespace Proxy_Checker
 
         private void OptionsMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            ShowOptions ShowOptions = new ShowOptions(this);
+            new ShowOptions(this);
         }
 
         private void SubmitBugMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            SubmitBug SubmitBug = new SubmitBug(this);
+            new SubmitBug(this);
         }
 
         private void ConfigCheckButton_Click(object sender, RoutedEventArgs e)
@@ -39,17 +39,17 @@ namespace Proxy_Checker
 
         private void BasicHTTPConnectCheckMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            ConfigBasicHTTPConnectCheck ConfigBasicHTTPConnectCheck = new ConfigBasicHTTPConnectCheck(this);
+            new ConfigBasicHTTPConnectCheck(this);
         }
 
         private void HTMLCheckMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            ConfigHTMLCheck ConfigHTMLCheck = new ConfigHTMLCheck(this);
+            new ConfigHTMLCheck(this);
         }
 
         private void HTTPResponseCodeCheckMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            ConfigHTTPResponseCodeCheck ConfigHTTPResponseCodeCheck = new ConfigHTTPResponseCodeCheck(this);
+            new ConfigHTTPResponseCodeCheck(this);
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Proxy_Checker
                 // is handled by the catch.
                 if (int.Parse(ProxyTimeoutValue.Text) < 2 || int.Parse(ProxyTimeoutValue.Text) > 60)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Timeout must be between 2-60" });
+                    new ShowErrors(new List<string> { "Timeout must be between 2-60" });
                     return;
                 }
 
@@ -41,7 +41,7 @@ namespace Proxy_Checker
             }
             catch (Exception)
             {
-                ShowErrors ShowErrors = new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
+                new ShowErrors(new List<string> { "Please enter a valid timeout in seconds" });
                 return;
             }
 

@@ -48,7 +48,7 @@ namespace Proxy_Checker
                 }
                 catch (Exception)
                 {
-                    ShowErrors ShowErrors = new ShowErrors(new List<string> { "Could not send the report, please try again later" });
+                    new ShowErrors(new List<string> { "Could not send the report, please try again later" });
                     return;
                 }
             }
